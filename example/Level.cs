@@ -68,11 +68,11 @@ public static class Level
     static void Guard(string name, EnemyAI.Objective objective, GameObject hero, Vector3 first, Vector3 second)
     {
         GameObject guard = Box(name, "Enemy", first, At(1, 1, 1));
-        guard.transform.LookAt(second);
         guard.AddComponent<NavMeshAgent>();
         guard.AddComponent<Rigidbody>().isKinematic = true;
         Box("Hearing", "Untagged", first + At(0, -.4f, 0), At(8, .2f, 8), true, guard.transform);
         Camera eye = Part("Eye", "Untagged", first, guard.transform).AddComponent<Camera>();
+        guard.transform.LookAt(second);
         Transform[] waypoints = { Marker(first), Marker(second) };
         Add<EnemyAI>(guard, "patrolSpeed", 3f, "chaseSpeed", 4f, "objective", objective, "waypoints", waypoints, "waitAtSpotUntil", 1f, "lookUntil", 1f, "investigateUntil", 3f,
             "player", hero, "enemyCamera", eye);
