@@ -39,6 +39,7 @@ public class GuardTests : LevelTest
     [Fact]
     public void StationaryGuardGoesBackAndTurnsTowardItsSecondWaypoint()
     {
+        Hero.position = new Vector3(-10, .5f, 6);
         Sentry.transform.position = new Vector3(8, .5f, -6);
         Frames(300);
 

@@ -13,8 +13,16 @@ namespace UnityEngine
     public class Object
     {
         static int count;
-        internal readonly int id = ++count;
+        internal int id = ++count;
         internal bool destroyed;
+
+        //A copy of its field values, with an id of its own
+        internal Object Clone()
+        {
+            Object clone = (Object)MemberwiseClone();
+            clone.id = ++count;
+            return clone;
+        }
 
         //A copy of the whole hierarchy placed in the running scene, with or without a parent
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
@@ -137,11 +145,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : class
         {
             return gameObject.GetComponentInChildren<T>();
-        }
-
-        internal object Clone()
-        {
-            return MemberwiseClone();
         }
     }
 
