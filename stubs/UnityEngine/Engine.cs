@@ -54,9 +54,9 @@ namespace UnityEngine
         //One frame with these keys held, in Unity's order
         public static void Frame(params KeyCode[] keys)
         {
-            down = keys.Except(held).ToHashSet();
-            held = keys.ToHashSet();
-            held.Remove(KeyCode.None);
+            HashSet<KeyCode> before = held;
+            held = keys.Where(key => key != KeyCode.None).ToHashSet();
+            down = held.Except(before).ToHashSet();
             foreach (MonoBehaviour behaviour in Components<MonoBehaviour>().Where(behaviour => !behaviour.started && behaviour.enabled))
             {
                 behaviour.started = true;

@@ -24,10 +24,7 @@ namespace UnityEngine
         internal float this[int axis]
         {
             get => axis == 0 ? x : axis == 1 ? y : z;
-            set
-            {
-                if (axis == 0) x = value; else if (axis == 1) y = value; else z = value;
-            }
+            set => this = new Vector3(axis == 0 ? value : x, axis == 1 ? value : y, axis == 2 ? value : z);
         }
 
         public static Vector3 down => new Vector3(0, -1, 0);
