@@ -103,7 +103,7 @@ public class GuardTests : LevelTest
     [Fact]
     public void GuardOverTheOpenTrapdoorFalls()
     {
-        Hero.position = Find("Button").transform.position + new Vector3(0, .4f, 0);
+        Hero.position = On("Button");
         Press(KeyCode.E);
         Guard.transform.position = new Vector3(0, .5f, 10);
         Engine.Frame();

@@ -81,7 +81,7 @@ public class HeroTests : LevelTest
         Hand.GetChild(0).parent = null;
         Hero.position = new Vector3(0, .5f, 0);
         Engine.Frame(KeyCode.Space);
-        Find("Stand").transform.position = Find("Supply").transform.position + new Vector3(0, .4f, 0);
+        Find("Stand").transform.position = On("Supply");
         Engine.Frame(KeyCode.Space, KeyCode.E);
         Assert.Equal(4, Hand.childCount);
     }

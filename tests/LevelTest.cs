@@ -40,10 +40,16 @@ public abstract class LevelTest
         Engine.Frame();
     }
 
+    //Standing height on the named floor pad
+    protected static Vector3 On(string name)
+    {
+        return Find(name).transform.position + new Vector3(0, .4f, 0);
+    }
+
     //Takes one object from the supply point and stays there
     protected static void PickUp()
     {
-        Hero.position = Find("Supply").transform.position + new Vector3(0, .4f, 0);
+        Hero.position = On("Supply");
         Press(KeyCode.E);
     }
 }

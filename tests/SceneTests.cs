@@ -13,14 +13,14 @@ public class SceneTests : LevelTest
     public void ButtonTogglesTheTrapdoorForTheHeroAndTheStand()
     {
         GameObject trapdoor = Find("Trapdoor");
-        Hero.position = Find("Button").transform.position + new Vector3(0, .4f, 0);
+        Hero.position = On("Button");
         Press(KeyCode.E);
         Assert.False(trapdoor.GetComponent<Renderer>().enabled);
         Assert.False(trapdoor.GetComponent<Collider>().enabled);
 
         Hero.position = Start;
         Engine.Frame(KeyCode.Space);
-        Find("Stand").transform.position = Find("Button").transform.position + new Vector3(0, .4f, 0);
+        Find("Stand").transform.position = On("Button");
         Engine.Frame(KeyCode.Space, KeyCode.E);
         Assert.True(trapdoor.GetComponent<Renderer>().enabled);
         Assert.True(trapdoor.GetComponent<Collider>().enabled);
@@ -30,7 +30,7 @@ public class SceneTests : LevelTest
     public void TrapdoorObstacleTurnsOnAtTheSixthOpenFrameAndClosingRestoresAll()
     {
         NavMeshObstacle obstacle = Find("Trapdoor Trigger").GetComponent<NavMeshObstacle>();
-        Hero.position = Find("Button").transform.position + new Vector3(0, .4f, 0);
+        Hero.position = On("Button");
         Engine.Frame(KeyCode.E);
         Frames(4);
         Assert.False(obstacle.enabled);
@@ -47,7 +47,7 @@ public class SceneTests : LevelTest
     [Fact]
     public void PitDestroysAFallingGuard()
     {
-        Hero.position = Find("Button").transform.position + new Vector3(0, .4f, 0);
+        Hero.position = On("Button");
         Press(KeyCode.E);
         Find("Guard").transform.position = new Vector3(0, .5f, 10);
         Frames(60);

@@ -116,9 +116,9 @@ namespace UnityEngine
         static void Friction(Rigidbody body)
         {
             float speed = new System.Numerics.Vector2(body.velocity.x, body.velocity.z).Length();
-            float slowed = Math.Max(0, speed - .6f * Gravity * Time.deltaTime);
-            body.velocity.x *= speed > 0 ? slowed / speed : 0;
-            body.velocity.z *= speed > 0 ? slowed / speed : 0;
+            float kept = speed > 0 ? Math.Max(0, speed - .6f * Gravity * Time.deltaTime) / speed : 0;
+            body.velocity.x *= kept;
+            body.velocity.z *= kept;
         }
 
         static List<Collider> Colliders()
