@@ -72,7 +72,7 @@ namespace UnityEngine.AI
         internal void Move()
         {
             Vector3 way = destination - transform.position;
-            float length = Vector3.Distance(destination, transform.position);
+            float length = way.N.Length();
             if (!enabled || !updatePosition || length == 0)
             {
                 return;

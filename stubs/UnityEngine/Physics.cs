@@ -48,9 +48,9 @@ namespace UnityEngine
             }
             for (int i = 0; i < colliders.Count; i++)
             {
+                Collider collider = colliders[i];
                 foreach (Collider other in colliders.Skip(i + 1))
                 {
-                    Collider collider = colliders[i];
                     if (Body(collider) == Body(other) || ignored.Contains(Pair(collider, other)) || !collider.bounds.Overlaps(other.bounds))
                     {
                         continue;
