@@ -37,8 +37,8 @@ public class PathFollow : MonoBehaviour
         //Checking for negative numbers
         anglesTo.y = anglesTo.y < 0 ? 360 + anglesTo.y : anglesTo.y;
 
-        //Difference of the current angle and target angle
-        float angleDifference = anglesTo.y - transform.eulerAngles.y;
+        //Difference of the current angle and target angle, the short way round
+        float angleDifference = Mathf.DeltaAngle(transform.eulerAngles.y, anglesTo.y);
 
         //Only move if the turn has been made
         if (hasTurned)
@@ -49,7 +49,7 @@ public class PathFollow : MonoBehaviour
         }
 
         //Turn X degrees to the point using Lerp
-        transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, anglesTo, Time.deltaTime * turnSpeed);
+        transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, new Vector3(0, transform.eulerAngles.y + angleDifference, 0), Time.deltaTime * turnSpeed);
 
         //Check if the turn has been done
         if (System.Math.Abs(angleDifference) < angleDistanceTolerance)

@@ -83,6 +83,7 @@ public class HeroTests : LevelTest
         Engine.Frame(KeyCode.Space);
         Find("Stand").transform.position = On("Supply");
         Engine.Frame(KeyCode.Space, KeyCode.E);
+        Engine.Frame(KeyCode.Space);
         Assert.Equal(4, Hand.childCount);
     }
 

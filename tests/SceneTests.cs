@@ -22,6 +22,7 @@ public class SceneTests : LevelTest
         Engine.Frame(KeyCode.Space);
         Find("Stand").transform.position = On("Button");
         Engine.Frame(KeyCode.Space, KeyCode.E);
+        Engine.Frame(KeyCode.Space);
         Assert.True(trapdoor.GetComponent<Renderer>().enabled);
         Assert.True(trapdoor.GetComponent<Collider>().enabled);
     }
@@ -31,7 +32,7 @@ public class SceneTests : LevelTest
     {
         NavMeshObstacle obstacle = Find("Trapdoor Trigger").GetComponent<NavMeshObstacle>();
         Hero.position = On("Button");
-        Engine.Frame(KeyCode.E);
+        Press(KeyCode.E);
         Frames(4);
         Assert.False(obstacle.enabled);
         Engine.Frame();
@@ -93,15 +94,18 @@ public class SceneTests : LevelTest
         System.Console.SetError(log);
         Transform follower = Find("Path Follower").transform;
         int reached = 0;
-        for (int i = 0; i < 1000 && reached < 5; i++)
+        for (int i = 0; i < 1000 && reached < 6; i++)
         {
             Engine.Frame();
             Transform point = Engine.Objects.Where(gameObject => gameObject.name == "Point").ElementAt(reached % 4).transform;
+            //Turning the short way round, it never faces away from its point
+            Vector3 way = (point.position - follower.position).normalized;
+            Assert.True(follower.forward.x * way.x + follower.forward.z * way.z > -.5f);
             reached += Vector3.Distance(point.position, follower.position) <= 1 ? 1 : 0;
         }
         System.Console.SetError(error);
 
-        Assert.Equal(5, reached);
+        Assert.Equal(6, reached);
         Assert.Contains("Has Turned: False. Angle: ", log.ToString());
     }
 

@@ -72,6 +72,16 @@ namespace UnityEngine
         }
     }
 
+    public static class Mathf
+    {
+        //The turn from current to target the short way round, from -180 to 180 degrees
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = ((target - current) % 360 + 360) % 360;
+            return delta > 180 ? delta - 360 : delta;
+        }
+    }
+
     public record struct Rect(float x, float y, float width, float height);
 
     public struct Color
