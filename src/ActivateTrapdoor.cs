@@ -11,7 +11,7 @@ public class ActivateTrapdoor : MonoBehaviour
 
     [SerializeField] Transform floor;
 
-    int i;
+    int openFrames;
 
     void Update()
     {
@@ -23,9 +23,9 @@ public class ActivateTrapdoor : MonoBehaviour
             floor.GetComponent<Collider>().enabled = false;
             // The NavMeshObstacle is enabled only after five more frames with the trapdoor open;
             // closing resets the count.
-            if (i < 5)
+            if (openFrames < 5)
             {
-                i++;
+                openFrames++;
             }
             else
             {
@@ -38,7 +38,7 @@ public class ActivateTrapdoor : MonoBehaviour
             floor.GetComponent<Renderer>().enabled = true;
             floor.GetComponent<Collider>().enabled = true;
             floor.GetComponentInChildren<NavMeshObstacle>().enabled = false;
-            i = 0;
+            openFrames = 0;
         }
     }
 
