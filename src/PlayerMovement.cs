@@ -138,7 +138,7 @@ public class PlayerMovement : MonoBehaviour
     }
 
     //Getters
-    public Vector3 facingPoint()
+    public Vector3 FacingDirection()
     {
         // Returns the unit direction only, not a world point; ThrowObject uses it as a throw
         // direction.

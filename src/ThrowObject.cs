@@ -40,13 +40,13 @@ public class ThrowObject : MonoBehaviour
         childGameObj.AddComponent<BoxCollider>();
         childRB.mass = 5;
 
-        Vector3 position = gameObject.GetComponent<PlayerMovement>().facingPoint();
+        Vector3 velocity = gameObject.GetComponent<PlayerMovement>().FacingDirection();
         // Every throw adds 1 upward; the horizontal part is direction times distance.
-        position.y = 1;
+        velocity.y = 1;
 
-        position.x *= distance;
-        position.z *= distance;
+        velocity.x *= distance;
+        velocity.z *= distance;
 
-        childRB.velocity += position;
+        childRB.velocity += velocity;
     }
 }
