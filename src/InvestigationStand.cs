@@ -38,7 +38,7 @@ public class InvestigationStand : MonoBehaviour
             if (!isStandCreated)
             {
                 //Spawn the objects
-                createdStand = Instantiate(stand, transform.position, transform.rotation) as GameObject;
+                createdStand = Instantiate(stand, transform.position, transform.rotation);
                 createdCamera = Instantiate(standCamera, transform.position, Quaternion.identity);
 
                 //Get the camera on the object and detroy any audio listeners
