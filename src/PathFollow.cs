@@ -32,7 +32,7 @@ public class PathFollow : MonoBehaviour
         float distToPoint = Vector3.Distance(path[currentPoint].position, transform.position);
 
         //Find the angle in rads, then converts to degrees via a Math function.
-        Vector3 anglesTo = new Vector3(0, (float)(System.Math.Atan2(dirToPoint.x, dirToPoint.z) * 180.0 / 3.141592653589), 0);
+        Vector3 anglesTo = new Vector3(0, (float)(System.Math.Atan2(dirToPoint.x, dirToPoint.z) * 180.0 / System.Math.PI), 0);
 
         //Checking for negative numbers
         anglesTo.y = anglesTo.y < 0 ? 360 + anglesTo.y : anglesTo.y;
